@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using AxSpeechRecognitionLib;
+using SpeechRecognitionLib;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class SpeechTests
+{
+	const string Text = "Hello world. How are you?";
+	readonly AxSpeechRecognition speech = new AxSpeechRecognition();
+	readonly List<string> events = new List<string>();
+
+	public SpeechTests()
+	{
+		ActiveXHost.Attach(speech, new SpeechRecognition(), new AxSpeechRecognitionEventMulticaster(speech));
+		speech.Rate = 3000;
+		speech.VoiceSentenceStatus += (s, e) => Record(s, $"sentence {e.iSentencePos},{e.iSentenceLen}");
+		speech.VoiceWordsStatus += (s, e) => Record(s, $"word {e.iWordPos},{e.iWordLen}");
+		speech.SpeakComplete += (s, e) => Record(s, "complete");
+	}
+
+	void Record(object sender, string e)
+	{
+		Assert.Same(speech, sender);
+		events.Add(e);
+	}
+
+	static void Pump(Func<bool> until, int milliseconds = 5000)
+	{
+		var clock = Stopwatch.StartNew();
+		while (!until() && clock.ElapsedMilliseconds < milliseconds)
+		{
+			Application.DoEvents();
+			Thread.Sleep(1);
+		}
+	}
+
+	bool Completed()
+	{
+		return events.Contains("complete");
+	}
+
+	[Fact]
+	public void SpeakRaisesSentenceAndWordProgressThenSpeakComplete()
+	{
+		Assert.False(speech.Speak(" "));
+		Assert.True(speech.Speak(Text));
+		Pump(Completed);
+		Assert.Equal(new[] { "sentence 0,12", "word 0,5", "word 6,5", "sentence 13,12", "word 13,3", "word 17,3", "word 21,3", "complete" }, events);
+	}
+
+	[Fact]
+	public void SpeakFromTextSpeaksTheFile()
+	{
+		string file = Path.GetTempFileName();
+		File.WriteAllText(file, "It's 3 o'clock!");
+		Assert.True(speech.SpeakFromText(file));
+		Pump(Completed);
+		Assert.Equal(new[] { "sentence 0,15", "word 0,4", "word 5,1", "word 7,7", "complete" }, events);
+		Assert.False(speech.SpeakFromText(file + ".missing"));
+	}
+
+	[Fact]
+	public void PauseHoldsTheWordsUntilResume()
+	{
+		speech.Speak(Text);
+		Pump(() => events.Count >= 2);
+		speech.Pause();
+		int held = events.Count;
+		Pump(() => false, 300);
+		Assert.Equal(held, events.Count);
+		speech.Resume();
+		Pump(Completed);
+		Assert.Equal(8, events.Count);
+	}
+
+	[Fact]
+	public void StopEndsTheSpeechWithoutSpeakComplete()
+	{
+		speech.Speak(Text);
+		Pump(() => events.Count >= 2);
+		speech.Stop();
+		int stopped = events.Count;
+		Pump(() => false, 300);
+		Assert.Equal(stopped, events.Count);
+		Assert.False(Completed());
+	}
+
+	[Fact]
+	public void LicenseKeyIsKeptAsSet()
+	{
+		speech.LicenseKey = "key";
+		Assert.Equal("key", speech.LicenseKey);
+	}
+
+	[Fact]
+	public void AboutBoxNamesTheControlAndClosesWithItsButton()
+	{
+		string caption = null;
+		var timer = new System.Windows.Forms.Timer { Interval = 200 };
+		timer.Tick += delegate
+		{
+			Form about = Application.OpenForms.Cast<Form>().FirstOrDefault();
+			if (about == null)
+				return;
+			timer.Stop();
+			caption = about.Text;
+			about.Controls.OfType<Button>().First().PerformClick();
+		};
+		timer.Start();
+		speech.ShowAboutBox();
+		Assert.Equal("About SpeechRecognition", caption);
+	}
+}
