@@ -118,4 +118,82 @@ public class SpeechTests
 		speech.ShowAboutBox();
 		Assert.Equal("About SpeechRecognition", caption);
 	}
+
+	byte[] Wave()
+	{
+		string file = Path.GetTempFileName();
+		Assert.True(speech.SpeakToWave(Text, file));
+		return File.ReadAllBytes(file);
+	}
+
+	static int Peak(byte[] wave)
+	{
+		int peak = 0;
+		for (int i = 44; i + 1 < wave.Length; i += 2)
+			peak = Math.Max(peak, Math.Abs((int) BitConverter.ToInt16(wave, i)));
+		return peak;
+	}
+
+	[Fact]
+	public void InitControlLoadsTheVoicesAndTheSelectedVoiceSpeaksTheWave()
+	{
+		speech.Rate = 175;
+		Assert.Equal(0, speech.GetVoiceCount());
+		speech.InitControl();
+		var names = Enumerable.Range(0, speech.GetVoiceCount()).Select(speech.GetVoiceName).ToList();
+		Assert.Contains("English_(America)", names);
+		byte[] standard = Wave();
+		speech.SetSelectedVoice(names.IndexOf("German"));
+		Assert.NotEqual(standard, Wave());
+		speech.InitControl();
+		Assert.Equal(standard, Wave());
+	}
+
+	[Fact]
+	public void SpeakToWaveWritesTheSelectedOutputFormat()
+	{
+		speech.InitControl();
+		Assert.Equal(4, speech.GetOutputWaveFormatCount());
+		Assert.Equal("44kHz 16 Bit Stereo", speech.GetOutputWaveFormatName(3));
+		speech.SetSelectedOutputWaveFormat(3);
+		byte[] wave = Wave();
+		Assert.Equal(new[] { 2, 44100, 16 }, new[] { BitConverter.ToInt16(wave, 22), BitConverter.ToInt32(wave, 24), BitConverter.ToInt16(wave, 34) });
+		Assert.False(speech.SpeakToWave(Text, "/nonexistent/folder/out.wav"));
+		Assert.False(speech.SpeakToWave(" ", Path.GetTempFileName()));
+	}
+
+	[Fact]
+	public void VolumeAndRateChangeTheWave()
+	{
+		speech.Rate = 100;
+		byte[] slow = Wave();
+		speech.Rate = 300;
+		Assert.True(Wave().Length < slow.Length);
+		speech.Volume = 20;
+		Assert.True(Peak(Wave()) < Peak(slow) / 2);
+	}
+
+	[Fact]
+	public void SpeakFromTextToWaveWritesTheFilesSpeech()
+	{
+		speech.Rate = 175;
+		string text = Path.GetTempFileName(), wave = Path.GetTempFileName();
+		File.WriteAllText(text, Text);
+		Assert.True(speech.SpeakFromTextToWave(text, wave));
+		Assert.Equal(Wave(), File.ReadAllBytes(wave));
+		Assert.False(speech.SpeakFromTextToWave(text + ".missing", wave));
+	}
+
+	[Fact]
+	public void SpeakFromWaveFilePlaysAWaveThenSpeakComplete()
+	{
+		string wave = Path.GetTempFileName();
+		File.WriteAllBytes(wave, Wave());
+		Assert.True(speech.SpeakFromWaveFile(wave));
+		Pump(Completed);
+		Assert.Equal(new[] { "complete" }, events);
+		string text = Path.GetTempFileName() + ".txt";
+		File.WriteAllText(text, Text);
+		Assert.False(speech.SpeakFromWaveFile(text));
+	}
 }
