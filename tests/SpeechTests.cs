@@ -67,15 +67,20 @@ public class SpeechTests
 		Assert.False(speech.SpeakFromText(file + ".missing"));
 	}
 
-	[Fact]
-	public void PauseHoldsTheWordsUntilResume()
+	void SpeakAndInterruptThenHold(Action interrupt)
 	{
 		speech.Speak(Text);
 		Pump(() => events.Count >= 2);
-		speech.Pause();
+		interrupt();
 		int held = events.Count;
 		Pump(() => false, 300);
 		Assert.Equal(held, events.Count);
+	}
+
+	[Fact]
+	public void PauseHoldsTheWordsUntilResume()
+	{
+		SpeakAndInterruptThenHold(speech.Pause);
 		speech.Resume();
 		Pump(Completed);
 		Assert.Equal(8, events.Count);
@@ -84,12 +89,7 @@ public class SpeechTests
 	[Fact]
 	public void StopEndsTheSpeechWithoutSpeakComplete()
 	{
-		speech.Speak(Text);
-		Pump(() => events.Count >= 2);
-		speech.Stop();
-		int stopped = events.Count;
-		Pump(() => false, 300);
-		Assert.Equal(stopped, events.Count);
+		SpeakAndInterruptThenHold(speech.Stop);
 		Assert.False(Completed());
 	}
 
