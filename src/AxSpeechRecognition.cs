@@ -181,8 +181,7 @@ namespace AxSpeechRecognitionLib
 			{
 				throw new AxHost.InvalidActiveXStateException("Speak", ActiveXInvokeKind.MethodInvoke);
 			}			
-			bool result = ocx.Speak(strText);
-			return result;
+			return ocx.Speak(strText);
 		}
 		
 		public virtual void  InitControl()
@@ -200,8 +199,7 @@ namespace AxSpeechRecognitionLib
 			{
 				throw new AxHost.InvalidActiveXStateException("GetVoiceCount", ActiveXInvokeKind.MethodInvoke);
 			}			
-			int result = ocx.GetVoiceCount();
-			return result;
+			return ocx.GetVoiceCount();
 		}
 		
 		public virtual string  GetVoiceName(int index)
@@ -211,8 +209,7 @@ namespace AxSpeechRecognitionLib
 				throw new AxHost.InvalidActiveXStateException("GetVoiceName", ActiveXInvokeKind.MethodInvoke);
 			}			
 			// The index is forwarded without a range check; valid values depend on GetVoiceCount.
-			string result = ocx.GetVoiceName(index);
-			return result;
+			return ocx.GetVoiceName(index);
 		}
 		
 		public virtual void  SetSelectedVoice(int index)
@@ -232,8 +229,7 @@ namespace AxSpeechRecognitionLib
 			{
 				throw new AxHost.InvalidActiveXStateException("SpeakFromText", ActiveXInvokeKind.MethodInvoke);
 			}			
-			bool result = ocx.SpeakFromText(strTextFile);
-			return result;
+			return ocx.SpeakFromText(strTextFile);
 		}
 		
 		public virtual bool  SpeakFromWaveFile(string strWaveFile)
@@ -242,8 +238,7 @@ namespace AxSpeechRecognitionLib
 			{
 				throw new AxHost.InvalidActiveXStateException("SpeakFromWaveFile", ActiveXInvokeKind.MethodInvoke);
 			}			
-			bool result = ocx.SpeakFromWaveFile(strWaveFile);
-			return result;
+			return ocx.SpeakFromWaveFile(strWaveFile);
 		}
 		
 		public virtual void  Pause()
@@ -272,8 +267,7 @@ namespace AxSpeechRecognitionLib
 			}			
 			// The result flag comes from the control; failures to write the file show only as
 			// false.
-			bool result = ocx.SpeakToWave(strText, strWaveFile);
-			return result;
+			return ocx.SpeakToWave(strText, strWaveFile);
 		}
 		
 		public virtual bool  SpeakFromTextToWave(string strTextFile, string strWaveFile)
@@ -282,8 +276,7 @@ namespace AxSpeechRecognitionLib
 			{
 				throw new AxHost.InvalidActiveXStateException("SpeakFromTextToWave", ActiveXInvokeKind.MethodInvoke);
 			}			
-			bool result = ocx.SpeakFromTextToWave(strTextFile, strWaveFile);
-			return result;
+			return ocx.SpeakFromTextToWave(strTextFile, strWaveFile);
 		}
 		
 		public virtual int  GetOutputWaveFormatCount()
@@ -292,8 +285,7 @@ namespace AxSpeechRecognitionLib
 			{
 				throw new AxHost.InvalidActiveXStateException("GetOutputWaveFormatCount", ActiveXInvokeKind.MethodInvoke);
 			}			
-			int result = ocx.GetOutputWaveFormatCount();
-			return result;
+			return ocx.GetOutputWaveFormatCount();
 		}
 		
 		public virtual string  GetOutputWaveFormatName(int index)
@@ -303,8 +295,7 @@ namespace AxSpeechRecognitionLib
 				throw new AxHost.InvalidActiveXStateException("GetOutputWaveFormatName", ActiveXInvokeKind.MethodInvoke);
 			}			
 			// The index is forwarded unchecked; valid values depend on GetOutputWaveFormatCount.
-			string result = ocx.GetOutputWaveFormatName(index);
-			return result;
+			return ocx.GetOutputWaveFormatName(index);
 		}
 		
 		public virtual void  SetSelectedOutputWaveFormat(int index)
