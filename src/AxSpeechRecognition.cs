@@ -129,7 +129,7 @@ namespace AxSpeechRecognitionLib
 				{
 					throw new AxHost.InvalidActiveXStateException("LicenseKey", ActiveXInvokeKind.PropertyGet);
 				}				
-				return (string) ocx.LicenseKey;
+				return ocx.LicenseKey;
 			}
 			set
 			{
