@@ -23,22 +23,19 @@ namespace AxSpeechRecognitionLib
 
         public virtual void SpeakComplete()
         {
-            EventArgs e = new EventArgs();
             // The host control, not this sink, is passed as sender, so handlers see the control
             // they subscribed to.
-            this.parent.RaiseOnSpeakComplete(this.parent, e);
+            this.parent.RaiseOnSpeakComplete(this.parent, new EventArgs());
         }
 
         public virtual void VoiceWordsStatus(int iWordPos, int iWordLen)
         {
-            _DSpeechRecognitionEvents_VoiceWordsStatusEvent e = new _DSpeechRecognitionEvents_VoiceWordsStatusEvent(iWordPos, iWordLen);
-            this.parent.RaiseOnVoiceWordsStatus(this.parent, e);
+            this.parent.RaiseOnVoiceWordsStatus(this.parent, new _DSpeechRecognitionEvents_VoiceWordsStatusEvent(iWordPos, iWordLen));
         }
 
         public virtual void VoiceSentenceStatus(int iSentencePos, int iSentenceLen)
         {
-            _DSpeechRecognitionEvents_VoiceSentenceStatusEvent e = new _DSpeechRecognitionEvents_VoiceSentenceStatusEvent(iSentencePos, iSentenceLen);
-            this.parent.RaiseOnVoiceSentenceStatus(this.parent, e);
+            this.parent.RaiseOnVoiceSentenceStatus(this.parent, new _DSpeechRecognitionEvents_VoiceSentenceStatusEvent(iSentencePos, iSentenceLen));
         }
     }
 }
